@@ -144,6 +144,7 @@ public class UIScript : MonoBehaviour {
 			if (lastLevel != -1)
 			{
 				levelUpImage_Image.color = new Color (1, 1, 1, 0.6f);
+				levelUpScript.activeTrigger = true;
 			}
 			lastLevel = temp;
 		}
