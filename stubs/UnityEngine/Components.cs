@@ -4,12 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration }
+    public enum ForceMode { Acceleration }
 
     /// <summary>
     /// Forces and torques gather until the physics step after FixedUpdate, which adds them to the
-    /// velocities (divided by mass, but for ForceMode.Acceleration) and then moves the body. No gravity
-    /// of its own and no drag.
+    /// velocities (divided by mass, but relative torques of ForceMode.Acceleration) and then moves the
+    /// body. No gravity of its own and no drag.
     /// </summary>
     public class Rigidbody : Component
     {
@@ -22,11 +22,7 @@ namespace UnityEngine
         public void AddTorque(float x, float y, float z) => torque += new Vector3(x, y, z);
 
         /// <summary>In the body's own axes, which are the world's: rotation is not tracked.</summary>
-        public void AddRelativeTorque(Vector3 torque, ForceMode mode)
-        {
-            if (mode == ForceMode.Acceleration) angularAcceleration += torque;
-            else this.torque += torque;
-        }
+        public void AddRelativeTorque(Vector3 torque, ForceMode mode) => angularAcceleration += torque;
 
         internal void Step()
         {
@@ -65,15 +61,14 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader;
         readonly Dictionary<int, float> floats = new Dictionary<int, float>();
 
-        public Material(Shader shader) => this.shader = shader;
+        /// <summary>Nothing is drawn, so the shader is not kept.</summary>
+        public Material(Shader shader) { }
 
         public Material(Material source)
         {
             name = source.name;
-            shader = source.shader;
             floats = new Dictionary<int, float>(source.floats);
         }
 
