@@ -20,11 +20,11 @@ public class MoveableUIComponentScript : MonoBehaviour
     public bool checkFinish()
     {
         bool finished = true;
-        if (Mathf.Abs(myRectTransform.position.x - condition[targetCondition].x) > 0.1)
+        if (Mathf.Abs(myRectTransform.anchoredPosition.x - condition[targetCondition].x) > 0.1)
         {
             finished = false;
         }
-        if (Mathf.Abs(myRectTransform.position.y - condition[targetCondition].y) > 0.1)
+        if (Mathf.Abs(myRectTransform.anchoredPosition.y - condition[targetCondition].y) > 0.1)
         {
             finished = false;
         }

@@ -121,6 +121,7 @@ public class HudTest : SceneTest
     public void PanelsMoveAndFadeBySpeedAndTeleportSnaps()
     {
         Scenes.City();
+        GameObject.Find("UI").transform.position = new Vector3(960, 540, 0);
         Engine.Frame();
         MoveableUIComponentScript values = Ui(0).GetComponent<MoveableUIComponentScript>();
         RectTransform panel = values.GetComponent<RectTransform>();
@@ -130,8 +131,10 @@ public class HudTest : SceneTest
         Engine.Frame();
         Assert.Equal(from.y + 7 * System.Math.Sign(to.y - from.y), panel.anchoredPosition.y);
         Assert.Equal(from.z + 0.07f, m.color.a, 4);
+        Assert.False(values.checkFinish());
         Play(2);
         Assert.Equal(to.y, panel.anchoredPosition.y);
+        Assert.True(values.checkFinish());
         Assert.Equal(to.z, m.color.a, 4);
 
         GameObject.Find("UI").GetComponent<UIScript>().InPause();
