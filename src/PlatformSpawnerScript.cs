@@ -72,6 +72,8 @@ public class PlatformSpawnerScript : MonoBehaviour
             GameObject deleteObject;
             hasMergeSpawned.TryGetValue(position, out deleteObject);
             hasMergeSpawned.Remove(position);
+            // The merged mesh was made at runtime, so it goes with its chunk.
+            Destroy(deleteObject.GetComponent<MeshFilter>().sharedMesh);
             Destroy(deleteObject);
         }
 
@@ -105,6 +107,8 @@ public class PlatformSpawnerScript : MonoBehaviour
 
             // The whole dictionary is swapped because every key changed.
             hasMergeSpawned = mergeWrap;
+            // The spawn loop below works from the ball's chunk after the shift.
+            curMergePosition = new Vector3(0, 0, curMergePosition.z - Long / (cell_Size * Merge_Size));
         }
 
 
@@ -332,9 +336,9 @@ public class PlatformSpawnerScript : MonoBehaviour
                                     lightPosition = curPlatform.transform.position + lightPosition;
                                     GameObject curLight = Instantiate(lightOnBuilding, lightPosition, Quaternion.identity).gameObject;
                                     curLight.transform.parent = curPlatform.transform;
-                                    // Integer Random.Range excludes its upper bound, so index 0 or
-                                    // 1 is drawn.
-                                    int materialRandom = Random.Range(0, 2);
+                                    // Integer Random.Range excludes its upper bound, so any
+                                    // index of OnBuildingLights is drawn.
+                                    int materialRandom = Random.Range(0, OnBuildingLights.Length);
                                     foreach (Renderer lightRenderer in curLight.transform.GetComponentsInChildren<Renderer>())
                                     {
                                         lightRenderer.material = OnBuildingLights[materialRandom];

@@ -12,6 +12,7 @@ public class WorldTest : SceneTest
         Scenes.City();
         Engine.Frame();
         GameObject[] first = Chunks;
+        Mesh merged = first[0].GetComponent<MeshFilter>().sharedMesh;
         Assert.Equal(21 * 18, first.Length);
         Engine.Frame();
         Assert.Equal(first, Chunks);
@@ -19,9 +20,9 @@ public class WorldTest : SceneTest
         Ball.transform.position = new Vector3(0, 0, 9990);
         Engine.Frame();
         Assert.All(Chunks, chunk => Assert.True(chunk.transform.position.z >= 9880));
+        Assert.False((bool)merged);
         GameObject ahead = Chunks.Single(chunk => chunk.transform.position.Equals(new Vector3(0, 0, 10000)));
         Ball.transform.position = new Vector3(0, 0, 10001);
-        Engine.Frame();
         Engine.Frame();
         Assert.InRange(Ball.transform.position.z, 1, 1.1);
         Assert.Equal(new Vector3(0, 0, 0), ahead.transform.position);
@@ -43,7 +44,7 @@ public class WorldTest : SceneTest
             Vector3 roof = light.transform.position - light.transform.parent.position;
             Assert.Contains(light.transform.parent.GetComponentsInChildren<BoxCollider>(),
                 column => column.center.x == roof.x && column.center.z == roof.z && column.size.y == roof.y && roof.y >= 6 * 4);
-            Assert.Contains(light.transform.GetChild(0).GetComponent<Renderer>().sharedMaterial, lights[..2]);
+            Assert.Contains(light.transform.GetChild(0).GetComponent<Renderer>().sharedMaterial, lights);
         }
     }
 
