@@ -16,15 +16,17 @@ public class MeshMergeTestScript : MonoBehaviour
                 {
                     // i*10+j spans 11..110, which fits inside the 200-slot array.
                     combines[i * 10 + j].mesh = platform.GetComponent<MeshFilter>().sharedMesh;
-                    // The object's own transform serves as a scratch matrix, so it ends up at the
-                    // last filled cell.
+                    // The object's own transform serves as a scratch matrix. It is put back at the
+                    // origin below, so the merged cells are drawn where they were placed.
                     transform.position = new Vector3(i, j, 0f);
                     combines[i * 10 + j].transform = transform.localToWorldMatrix;
                 }
             }
         }
+        transform.position = new Vector3(0f, 0f, 0f);
         Mesh combined = new Mesh();
-        combined.CombineMeshes(combines);
+        // Only filled slots are passed to CombineMeshes.
+        combined.CombineMeshes(System.Array.FindAll(combines, combine => combine.mesh != null));
         GetComponent<MeshFilter>().sharedMesh = combined;
     }
     // Update is called once per frame

@@ -35,7 +35,7 @@ public class SampleTest : SceneTest
         for (int cell = 0; cell < vertices.Length; cell += 8)
         {
             Vector3[] corners = vertices[cell..(cell + 8)];
-            Vector3 centre = new Vector3(corners.Average(v => v.x), corners.Average(v => v.y), corners.Average(v => v.z));
+            Vector3 centre = new Vector3(corners.Average(v => v.x), corners.Average(v => v.y), corners.Average(v => v.z)) + merge.transform.position;
             Assert.Equal(new Vector3(Mathf.Clamp((int)centre.x, 1, 10), Mathf.Clamp((int)centre.y, 1, 10), 0), centre);
         }
     }
