@@ -56,7 +56,6 @@ public class PlatformSpawnerScript : MonoBehaviour
         foreach (KeyValuePair<Vector3, GameObject> kvp in hasMergeSpawned)
         {
             Vector3 curVec3 = kvp.Key;
-            GameObject mergeObject = kvp.Value;
             // Uses the same bounds as the spawn loop: ±10 chunks sideways and 2 behind to 15
             // ahead. If this range is narrower than the spawn range, chunks get destroyed and
             // rebuilt every frame.
@@ -320,7 +319,7 @@ public class PlatformSpawnerScript : MonoBehaviour
 
                                 // Adds one BoxCollider per column to the chunk, with its centre in
                                 // the same chunk-local space as the mesh.
-                                BoxCollider newBoxCollider = curPlatform.AddComponent<BoxCollider>() as BoxCollider;
+                                BoxCollider newBoxCollider = curPlatform.AddComponent<BoxCollider>();
                                 newBoxCollider.size = new Vector3(cell_Size, cell_Size * curHeight, cell_Size);
                                 newBoxCollider.center = transform.position;
 
@@ -349,13 +348,13 @@ public class PlatformSpawnerScript : MonoBehaviour
                     }
 
                     // Only filled entries are passed to CombineMeshes.
-                    CombineInstance[] curCombiness = new CombineInstance[curCombineIndex];
+                    CombineInstance[] filledCombines = new CombineInstance[curCombineIndex];
                     for (int k = 0; k < curCombineIndex; k++)
                     {
-                        curCombiness[k] = curCombines[k];
+                        filledCombines[k] = curCombines[k];
                     }
                     Mesh combined = new Mesh();
-                    combined.CombineMeshes(curCombiness);
+                    combined.CombineMeshes(filledCombines);
                     curPlatform.GetComponent<MeshFilter>().sharedMesh = combined;
 
                     // Registered after building, so HasMergeSpawned skips this chunk from now on.
