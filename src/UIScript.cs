@@ -136,8 +136,8 @@ public class UIScript : MonoBehaviour {
 	void UpdateLevelValue()
 	{
 		showText1.text = curKm.ToString () +"Km";
-		int temp;
-		if (lastLevel!= (temp = GetCurLevel ()))
+		int curLevel;
+		if (lastLevel!= (curLevel = GetCurLevel ()))
 		{
 			// A lastLevel of -1 marks the first check, so loading saved progress does not flash
 			// the level-up image.
@@ -146,15 +146,15 @@ public class UIScript : MonoBehaviour {
 				levelUpImage_Image.color = new Color (1, 1, 1, 0.6f);
 				levelUpScript.activeTrigger = true;
 			}
-			lastLevel = temp;
+			lastLevel = curLevel;
 		}
 		lvText0.text = "Current Level: Lv." +  GetCurLevel().ToString();
 		lvText1.text = "need " + (Mathf.Pow (2, GetCurLevel () + 1) * 100 - curKm * 1000 - curM).ToString () + " more meters to next level";
-		Vector2 temp2 = lvImage.rectTransform.anchoredPosition;
+		Vector2 lvImagePosition = lvImage.rectTransform.anchoredPosition;
 		// This is the fraction of the way through the current level, scaled to 2700. Level 3 spans
 		// 800 to 1600 m, so 1200 m gives 0.5 and x becomes 1350.
-		temp2.x = (curKm * 1000 + curM - Mathf.Pow(2,GetCurLevel())*100)/(Mathf.Pow(2,GetCurLevel())*100)*2700;
-		lvImage.rectTransform.anchoredPosition = temp2;
+		lvImagePosition.x = (curKm * 1000 + curM - Mathf.Pow(2,GetCurLevel())*100)/(Mathf.Pow(2,GetCurLevel())*100)*2700;
+		lvImage.rectTransform.anchoredPosition = lvImagePosition;
 	}
 
 	// Update is called once per frame
